@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Sets edge insets of a stretched RectTransform as positive distances from each parent edge.
+/// </summary>
+public static class RectTransformExtension
+{
+    public static void SetLeft(this RectTransform rt, float left) {
+        rt.offsetMin = new Vector2(left, rt.offsetMin.y);
+     }
+     
+     public static void SetRight(this RectTransform rt, float right) {
+         // offsetMax is measured from the top-right corner, so right and top are negated;
+         // SetRight(10) gives offsetMax.x of -10.
+         rt.offsetMax = new Vector2(-right, rt.offsetMax.y);
+     }
+     
+     public static void SetTop(this RectTransform rt, float top) {
+         rt.offsetMax = new Vector2(rt.offsetMax.x, -top);
+     }
+     
+     public static void SetBottom(this RectTransform rt, float bottom) {
+         rt.offsetMin = new Vector2(rt.offsetMin.x, bottom);
+     }
+}
