@@ -60,6 +60,20 @@ public static class Host
         return UnityEngine.Object.FindObjectsOfType<T>().First(c => c.gameObject.layer == LayerMask.NameToLayer("Player" + player));
     }
 
+    public static readonly InputAction.CallbackContext Press = Context(InputActionPhase.Started);
+    public static readonly InputAction.CallbackContext Release = Context(InputActionPhase.Canceled);
+
+    // feet leaving or touching the ground; the ground stops a fall
+    public static void Ground(Component fighter, bool touching)
+    {
+        fighter.GetComponent<BoxCollider2D>().touchingLayers = touching ? LayerMask.GetMask("Ground") : 0;
+        if (touching)
+        {
+            var rb = fighter.GetComponent<Rigidbody2D>();
+            rb.velocity = new Vector2(rb.velocity.x, 0);
+        }
+    }
+
     public static InputAction.CallbackContext Context(InputActionPhase phase, float x = 0, float y = 0)
     {
         return new InputAction.CallbackContext(phase, new Vector2(x, y));

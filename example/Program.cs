@@ -89,17 +89,6 @@ bool Fighting()
     return UnityEngine.Object.FindObjectsOfType<HealthManager>().All(hm => hm.health > 0);
 }
 
-// feet leaving or touching the ground; the ground stops a fall
-void Ground(Component fighter, bool touching)
-{
-    fighter.GetComponent<BoxCollider2D>().touchingLayers = touching ? LayerMask.GetMask("Ground") : 0;
-    if (touching)
-    {
-        var rb = fighter.GetComponent<Rigidbody2D>();
-        rb.velocity = new Vector2(rb.velocity.x, 0);
-    }
-}
-
 void Match()
 {
     PlayerController p1 = Player<PlayerController>(1), p2 = Player<PlayerController>(2);
@@ -108,23 +97,23 @@ void Match()
     Show("player 1 walks right: " + State(p1));
     p1.OnMove(Context(InputActionPhase.Performed));
     Find<PlayerInput>().actions["Jump1"].pressed = true;
-    p1.OnJump(Context(InputActionPhase.Started));
+    p1.OnJump(Press);
     Ground(p1, false);
     Run(0.1f);
-    p1.OnJump(Context(InputActionPhase.Started));
+    p1.OnJump(Press);
     Run(0.1f);
     Show("player 1 jumps twice: " + State(p1));
     Find<PlayerInput>().actions["Jump1"].pressed = false;
-    p1.OnJump(Context(InputActionPhase.Canceled));
+    p1.OnJump(Release);
     Run(0.1f);
     Show("player 1 lets go of jump: " + State(p1));
     Ground(p1, true);
     Run(0.1f);
     Show($"player 1 lands with {p1.jumpCharges} jumps: " + State(p1));
-    p2.OnCrouch(Context(InputActionPhase.Started));
+    p2.OnCrouch(Press);
     Run(0.1f);
     Show("player 2 crouches: " + State(p2));
-    p2.OnCrouch(Context(InputActionPhase.Canceled));
+    p2.OnCrouch(Release);
     p2.Dash();
     Run(0.1f);
     Show("player 2 dashes: " + State(p2));
@@ -136,10 +125,10 @@ void Match()
     {
         foreach (PlayerController pc in new[] { p1, p2 })
         {
-            pc.OnA1(Context(InputActionPhase.Started));
-            pc.OnA2(Context(InputActionPhase.Started));
-            pc.OnA3(Context(InputActionPhase.Started));
-            pc.OnA4(Context(InputActionPhase.Started));
+            pc.OnA1(Press);
+            pc.OnA2(Press);
+            pc.OnA3(Press);
+            pc.OnA4(Press);
         }
         Run(0.1f);
         Show("both players use their abilities");
@@ -154,16 +143,16 @@ void SandMatch()
     p1.OnMove(Context(InputActionPhase.Performed, 1, 0));
     Run(0.1f);
     Show("player 1 walks right: " + State(p1));
-    p1.OnSprint(Context(InputActionPhase.Started));
+    p1.OnSprint(Press);
     Run(0.1f);
     Show("player 1 sprints: " + State(p1));
-    p1.OnSprint(Context(InputActionPhase.Canceled));
+    p1.OnSprint(Release);
     p1.OnMove(Context(InputActionPhase.Performed));
     p1.GetComponent<PlayerInput>().actions["Jump"].pressed = true;
-    p1.OnJump(Context(InputActionPhase.Started));
+    p1.OnJump(Press);
     Ground(p1, false);
     Run(0.1f);
-    p1.OnJump(Context(InputActionPhase.Started));
+    p1.OnJump(Press);
     Run(0.1f);
     Show("player 1 jumps twice: " + State(p1));
     p1.GetComponent<PlayerInput>().actions["Jump"].pressed = false;
@@ -175,7 +164,7 @@ void SandMatch()
     p1.GetComponent<CircleCollider2D>().touchingLayers = LayerMask.GetMask("Ground");
     Run(0.1f);
     p1.GetComponent<PlayerInput>().actions["Special"].pressed = true;
-    p1.OnSpecial(Context(InputActionPhase.Started));
+    p1.OnSpecial(Press);
     p1.OnMove(Context(InputActionPhase.Performed, 0, 1));
     Run(0.1f);
     Show("player 1 grabs the wall and climbs: " + State(p1));
@@ -185,13 +174,13 @@ void SandMatch()
     p1.GetComponent<CircleCollider2D>().touchingLayers = LayerMask.GetMask("Ground");
     p1.OnMove(Context(InputActionPhase.Performed));
     Run(0.1f);
-    p1.OnSpecial(Context(InputActionPhase.Started));
+    p1.OnSpecial(Press);
     Run(0.05f);
-    p1.OnDash(Context(InputActionPhase.Started));
+    p1.OnDash(Press);
     Run(0.1f);
     Show("player 1 grabs the wall again and dashes away: " + State(p1));
     p1.GetComponent<PlayerInput>().actions["Special"].pressed = false;
-    p1.OnSpecial(Context(InputActionPhase.Canceled));
+    p1.OnSpecial(Release);
     p1.GetComponent<CircleCollider2D>().touchingLayers = 0;
     Run(0.3f);
     p1.OnMove(Context(InputActionPhase.Performed, 1, 0));
@@ -202,7 +191,7 @@ void SandMatch()
     UnityEngine.GameObject.FindObjectOfType<Item>().gameObject.SendMessage("OnTriggerEnter2D", p1.GetComponent<BoxCollider2D>());
     Run(0.1f);
     Show($"player 1 walks into the item: has item {p1.GetComponentInChildren<ItemManager>().hasItem}, item left {Find<Item>() != null}");
-    p1.OnDash(Context(InputActionPhase.Started));
+    p1.OnDash(Press);
     Run(0.5f);
     Show($"player 1 dashes and fires the item: has item {p1.GetComponentInChildren<ItemManager>().hasItem}");
     while (Fighting() && UnityEngine.Time.time < 120)
@@ -214,10 +203,10 @@ void SandMatch()
         foreach (SandMovement sm in new[] { p1, p2 })
         {
             sm.OnMove(Context(InputActionPhase.Performed));
-            sm.OnAttack(Context(InputActionPhase.Started));
-            sm.OnDash(Context(InputActionPhase.Started));
+            sm.OnAttack(Press);
+            sm.OnDash(Press);
             sm.OnMove(Context(InputActionPhase.Performed, 0, -1));
-            sm.OnAttack(Context(InputActionPhase.Started));
+            sm.OnAttack(Press);
         }
         Run(0.1f);
         Show("both players attack: basic, yarn ball and ring");

@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.InputSystem;
 using UnityEngine.SceneManagement;
 using Xunit;
 using static Host;
@@ -11,9 +10,6 @@ using static Host;
 static class Helpers
 {
     public static string Active => SceneManager.GetActiveScene().name;
-
-    public static readonly InputAction.CallbackContext Press = Context(InputActionPhase.Started);
-    public static readonly InputAction.CallbackContext Release = Context(InputActionPhase.Canceled);
 
     // from the main menu, where the GameSession is made, to the given scene
     public static void Load(string scene)
@@ -48,11 +44,6 @@ static class Helpers
         rock.transform.position = new Vector3(x, 0, 0);
         rock.AddComponent<Damage>().damage = damage;
         fighter.gameObject.SendMessage("OnTriggerEnter2D", rock.AddComponent<BoxCollider2D>());
-    }
-
-    public static void Feet(Component fighter, bool onGround)
-    {
-        fighter.GetComponent<BoxCollider2D>().touchingLayers = onGround ? LayerMask.GetMask("Ground") : 0;
     }
 
     public static Ability[] Spawned(string name)

@@ -46,13 +46,13 @@ public class MatchTests
         Find<PlayerInput>().actions["Jump1"].pressed = true;
         pc.OnJump(Press);
         Assert.Equal(pc.jumpSpeed, rb.velocity.y);
-        Feet(pc, false);
+        Ground(pc, false);
         Run(0.1f);
         pc.OnJump(Press);
         Assert.Equal(pc.doubleJumpSpeed, rb.velocity.y);
         Assert.Equal(2, anim.triggers.Count(t => t == "isJump"));
 
-        Feet(pc, true);
+        Ground(pc, true);
         Run(0.05f);
         Assert.Equal(2, pc.jumpCharges);
         Assert.Contains("isLand", anim.triggers);
@@ -73,7 +73,7 @@ public class MatchTests
         var rb = pc.GetComponent<Rigidbody2D>();
         Find<PlayerInput>().actions["Jump1"].pressed = true;
         pc.OnJump(Press);
-        Feet(pc, false);
+        Ground(pc, false);
         Run(0.05f);
         pc.OnJump(Press);
         rb.velocity = new Vector2(0, 1);
@@ -81,7 +81,7 @@ public class MatchTests
         Assert.Equal(1, rb.velocity.y);
         Assert.Equal(0, pc.jumpCharges);
 
-        Feet(pc, true);
+        Ground(pc, true);
         Run(0.05f);
         pc.OnJump(Press);
         Assert.Equal(pc.jumpSpeed, rb.velocity.y);
@@ -104,7 +104,7 @@ public class MatchTests
         // jump released while rising: SmoothJump pulls harder than while it is held
         Find<PlayerInput>().actions["Jump2"].pressed = true;
         pc.OnJump(Press);
-        Feet(pc, false);
+        Ground(pc, false);
         Run(0.05f);
         Assert.Equal(pc.jumpSpeed, rb.velocity.y);
         Find<PlayerInput>().actions["Jump2"].pressed = false;
@@ -136,8 +136,10 @@ public class MatchTests
         p2.OnA4(Press);
         p2.OnA2(Press);
         Ability p2Fireball = Spawned("Fireball").Single(a => a != fireball);
-        Assert.Equal(-1, p2Fireball.playerDirection);
         Assert.Equal(10, p2Fireball.bulletSpeed);
+        x = p2Fireball.transform.position.x;
+        Run(0.1f);
+        Assert.Equal(x - 1, p2Fireball.transform.position.x, 3);
         Assert.False(Assert.Single(Spawned("Shockwave")).GetComponent<SpriteRenderer>().enabled);
 
         Run(1);

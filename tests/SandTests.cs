@@ -31,7 +31,7 @@ public class SandTests
         sm.GetComponent<PlayerInput>().actions["Jump"].pressed = true;
         sm.OnJump(Press);
         Assert.Equal(sm.jumpSpeed, rb.velocity.y);
-        Feet(sm, false);
+        Ground(sm, false);
         Run(0.05f);
         sm.OnJump(Press);
         Assert.Equal(sm.doubleJumpSpeed, rb.velocity.y);
@@ -43,7 +43,7 @@ public class SandTests
         sm.GetComponent<PlayerInput>().actions["Jump"].pressed = false;
         Run(0.05f);
         Assert.True(rb.velocity.y < 1);
-        Feet(sm, true);
+        Ground(sm, true);
         Run(0.05f);
         Assert.True(sm.canDoubleJump);
         Assert.Contains("isLand", anim.triggers);
