@@ -43,7 +43,8 @@ namespace UnityEngine
             }
             foreach (Coroutine co in coroutines.ToList())
             {
-                if (!co.owner.gameObject.activeInHierarchy || co.owner.destroyed)
+                // Remove drops a destroyed owner's coroutines; an inactive owner's stop here
+                if (!co.owner.gameObject.activeInHierarchy)
                 {
                     coroutines.Remove(co);
                 }

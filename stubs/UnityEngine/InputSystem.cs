@@ -17,7 +17,7 @@ namespace UnityEngine.InputSystem
 
         public struct CallbackContext
         {
-            public InputActionPhase phase;
+            InputActionPhase phase;
             object value;
 
             public CallbackContext(InputActionPhase phase, object value = null)
