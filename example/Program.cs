@@ -96,14 +96,14 @@ void Match()
     Run(0.2f);
     Show("player 1 walks right: " + State(p1));
     p1.OnMove(Context(InputActionPhase.Performed));
-    Find<PlayerInput>().actions["Jump1"].pressed = true;
+    p1.GetComponent<PlayerInput>().actions["Jump1"].pressed = true;
     p1.OnJump(Press);
     Ground(p1, false);
     Run(0.1f);
     p1.OnJump(Press);
     Run(0.1f);
     Show("player 1 jumps twice: " + State(p1));
-    Find<PlayerInput>().actions["Jump1"].pressed = false;
+    p1.GetComponent<PlayerInput>().actions["Jump1"].pressed = false;
     p1.OnJump(Release);
     Run(0.1f);
     Show("player 1 lets go of jump: " + State(p1));
@@ -123,8 +123,13 @@ void Match()
     Show($"player 2 drops through the platform: collider mask {Convert.ToString(Find<PlatformEffector2D>().colliderMask, 2)}");
     while (Fighting() && UnityEngine.Time.time < 120)
     {
+        // a knockback turns a fighter away: each first steps toward the other
+        p1.OnMove(Context(InputActionPhase.Performed, 1, 0));
+        p2.OnMove(Context(InputActionPhase.Performed, -1, 0));
+        Run(0.1f);
         foreach (PlayerController pc in new[] { p1, p2 })
         {
+            pc.OnMove(Context(InputActionPhase.Performed));
             pc.OnA1(Press);
             pc.OnA2(Press);
             pc.OnA3(Press);

@@ -103,12 +103,11 @@ public static class Scenes
         GameObject[] abilities = Enumerable.Range(0, abilityNames.Length).Select(AbilityPrefab).ToArray();
         new GameObject("GameInitializer").AddComponent<GameInitializer>().abilityIcons = abilityNames.Select(n => new Sprite { name = n }).ToArray();
         new GameObject("MapLoader").AddComponent<MapLoader>();
-        // one PlayerInput serves both players
-        var input = new GameObject("PlayerInput").AddComponent<PlayerInput>();
         for (int p = 1; p <= 2; p++)
         {
-            input.actions["Jump" + p] = new InputAction();
             GameObject fighter = Fighter(p);
+            // each player's own input, its jump named for the player
+            fighter.AddComponent<PlayerInput>().actions["Jump" + p] = new InputAction();
             fighter.AddComponent<BoxCollider2D>().touchingLayers = ground;
             fighter.AddComponent<CapsuleCollider2D>();
             var pc = fighter.AddComponent<PlayerController>();

@@ -42,9 +42,8 @@ public class HealthManager : MonoBehaviour
     void Update()
     {
         // Handle health regeneration
-        if (Time.time >= nextRegenTime)
+        if (Time.time >= nextRegenTime && health > 0)
         {
-            // Runs even at or below 0 health, so regeneration can raise a dead character's health.
             AddHealth(regenAmount);
             nextRegenTime = Time.time + regenCooldown;
         }

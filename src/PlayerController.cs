@@ -233,7 +233,7 @@ public class PlayerController : MonoBehaviour
 
     private void Move()
     {
-        if (isDead) return;
+        if (isDead || isHurt) return;
         rb.velocity = new Vector2(dir.x * moveSpeed, rb.velocity.y);
     }
 

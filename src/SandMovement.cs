@@ -166,7 +166,7 @@ public class SandMovement : MonoBehaviour
     }
 
     public void OnSprint(InputAction.CallbackContext context) {
-        if (isDead || isHurt) return;
+        if (isDead || (isHurt && !context.canceled)) return;
 
         if (context.started) {
             isSprint = true;
@@ -220,7 +220,7 @@ public class SandMovement : MonoBehaviour
     }
 
     public void OnSpecial(InputAction.CallbackContext context) {
-        if (isDead || isHurt) return;
+        if (isDead || (isHurt && !context.canceled)) return;
 
         if (context.started && isTouchingWall) {
                 rb.velocity = new Vector2(0, 0);
@@ -299,8 +299,8 @@ public class SandMovement : MonoBehaviour
     }
 
     /// <summary>
-    /// Input callbacks are ignored while isHurt; overlapping hits start separate coroutines, and
-    /// the first to end clears the stun.
+    /// Input callbacks are ignored while isHurt, except a Sprint or Special release; overlapping
+    /// hits start separate coroutines, and the first to end clears the stun.
     /// </summary>
     System.Collections.IEnumerator HurtCoroutine() {
         isHurt = true;

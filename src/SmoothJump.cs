@@ -15,7 +15,7 @@ public class SmoothJump : MonoBehaviour
     void Start()
     {
         rb = GetComponent<Rigidbody2D>();
-        input = FindObjectOfType<PlayerInput>();
+        input = GetComponent<PlayerInput>();
     }
 
     // Update is called once per frame

@@ -42,7 +42,7 @@ public class MatchTests
         Assert.Equal(-1, pc.transform.localScale.x);
 
         pc.OnMove(Context(InputActionPhase.Performed));
-        Find<PlayerInput>().actions["Jump1"].pressed = true;
+        pc.GetComponent<PlayerInput>().actions["Jump1"].pressed = true;
         pc.OnJump(Press);
         Assert.Equal(pc.jumpSpeed, rb.velocity.y);
         Ground(pc, false);
@@ -70,7 +70,7 @@ public class MatchTests
         Arena();
         var pc = Player<PlayerController>(1);
         var rb = pc.GetComponent<Rigidbody2D>();
-        Find<PlayerInput>().actions["Jump1"].pressed = true;
+        pc.GetComponent<PlayerInput>().actions["Jump1"].pressed = true;
         pc.OnJump(Press);
         Ground(pc, false);
         Run(0.05f);
@@ -101,12 +101,12 @@ public class MatchTests
         Assert.Equal(0, rb.velocity.x);
 
         // jump released while rising: SmoothJump pulls harder than while it is held
-        Find<PlayerInput>().actions["Jump2"].pressed = true;
+        pc.GetComponent<PlayerInput>().actions["Jump2"].pressed = true;
         pc.OnJump(Press);
         Ground(pc, false);
         Run(0.05f);
         Assert.Equal(pc.jumpSpeed, rb.velocity.y);
-        Find<PlayerInput>().actions["Jump2"].pressed = false;
+        pc.GetComponent<PlayerInput>().actions["Jump2"].pressed = false;
         Run(0.05f);
         Assert.Equal(pc.jumpSpeed - 9.81f * 7 * frameTime, rb.velocity.y, 3);
     }
@@ -170,6 +170,8 @@ public class MatchTests
         // player 2's Iron Skin halves the damage; the source is at his left
         Hit(pc, 4, 0);
         Assert.Equal(8, hm.health);
+        // the knockback holds while stunned
+        Run(0.05f);
         Assert.True(pc.GetComponent<Rigidbody2D>().velocity.x > 0);
         Assert.True(pc.isHurt && hm.isHurtInvulnurable);
         Assert.Contains("isHurt", pc.GetComponent<Animator>().triggers);

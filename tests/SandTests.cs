@@ -86,15 +86,22 @@ public class SandTests
     {
         SandMovement sm = Sand(2);
         var rb = sm.GetComponent<Rigidbody2D>();
+        sm.GetComponent<CircleCollider2D>().touchingLayers = LayerMask.GetMask("Ground");
+        Run(0.05f);
+        sm.OnSprint(Press);
+        sm.OnSpecial(Press);
         Hit(sm, 4, 0);
         Assert.Equal(6, sm.GetComponent<HealthManager>().health);
         Assert.True(rb.velocity.x > 0 && sm.isHurt);
         sm.OnMove(Context(InputActionPhase.Performed, -1, 0));
+        // buttons let go of while stunned
+        sm.OnSprint(Release);
+        sm.OnSpecial(Release);
         Run(0.45f);
         Assert.True(sm.isHurt);
         Assert.True(sm.GetComponent<Animator>().GetBool("isHurt"));
         Run(0.1f);
-        Assert.False(sm.isHurt);
+        Assert.False(sm.isHurt || sm.isSprint || sm.isWallGrab);
 
         Hit(sm, 6, 0);
         Assert.True(sm.isDead);
