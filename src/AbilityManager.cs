@@ -131,7 +131,7 @@ public class AbilityManager : MonoBehaviour
     private void Fire(int index)
     {
         //Shares player's transform.position
-        var newAbility = (GameObject)Instantiate(abilities[index], transform.position, transform.rotation);
+        var newAbility = Instantiate(abilities[index], transform.position, transform.rotation);
 
         // The spawned ability carries the firing player's layer, which other layer-based checks
         // can use to tell the two players apart.

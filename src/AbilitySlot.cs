@@ -32,11 +32,9 @@ public class AbilitySlot : MonoBehaviour, IDropHandler
             return;
         }
 
-        var temp1 = currAbility.GetComponent<RectTransform>().position;
-        var temp2 = GetComponent<RectTransform>().position;
         // Dragging the ability out moves it off the slot position, so isSlotted is cleared.
         // OnEndDrag then destroys it unless another slot takes it.
-        if (temp1 != temp2)  // if the two positions are not the same,
+        if (currAbility.GetComponent<RectTransform>().position != GetComponent<RectTransform>().position)  // if the two positions are not the same,
         {
             currAbility.GetComponent<AbilityDrag>().isSlotted = false;
         }
