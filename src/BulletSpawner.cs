@@ -69,10 +69,10 @@ public class BulletSpawner : MonoBehaviour
             tempBulletScript.playerDirection = transform.parent.transform.localScale.x;
         }
 
-        Transform[] childTransform = tempBullet.GetComponentsInChildren<Transform>(true);
+        Transform[] childTransforms = tempBullet.GetComponentsInChildren<Transform>(true);
 
-        foreach(var childTransfrom in childTransform) {
-            childTransfrom.gameObject.layer = gameObject.layer;
+        foreach(var childTransform in childTransforms) {
+            childTransform.gameObject.layer = gameObject.layer;
         }
     }
 
